@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -90,6 +91,42 @@ namespace 問題回答画面
             this.Load += new EventHandler(this.kaisetu_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
+        }
+
+        /// <summary>
+        /// 解説データ(kaisetu.txt)からCodeの行を探し、正答と解説を表示する.  
+        /// </summary>
+        private unsafe void kaisetu_Load(object sender, EventArgs e)
+        {
+            // コード欄の終わり(タブ)までを照合するので、Q1はQ10の行に一致しない.
+            sbyte* ptn = String_conv(Code + "\t*");
+            try
+            {
+                foreach (string line in File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "kaisetu.txt")))
+                {
+                    sbyte* str = String_conv(line);
+                    try
+                    {
+                        if (strmatch(ptn, str) != 0)
+                        {
+                            string[] fields = Char_conv(str).Split('\t');
+                            comboBox1.Text = fields[1];
+                            textBox1.Text = fields[2];
+                            return;
+                        }
+                    }
+                    finally
+                    {
+                        Marshal.FreeHGlobal((IntPtr)str);
+                    }
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal((IntPtr)ptn);
+            }
+            comboBox1.Text = "";
+            textBox1.Text = "コード「" + Code + "」の解説は見つかりませんでした。";
         }
 
 
