@@ -187,8 +187,7 @@ namespace 問題回答画面
         #endregion
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose(
-            [MarshalAs(UnmanagedType.U1)]bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
