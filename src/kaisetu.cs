@@ -109,7 +109,7 @@ namespace 問題回答画面
                     {
                         if (strmatch(ptn, str) != 0)
                         {
-                            string[] fields = Char_conv(str).Split('\t');
+                            string[] fields = line.Split('\t');
                             comboBox1.Text = fields[1];
                             textBox1.Text = fields[2];
                             return;
